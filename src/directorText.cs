@@ -173,6 +173,22 @@ public class directorSEEff{
 	public bool loopEn{ get; set; }
 }
 
+public class directorCamera{
+	[PrimaryKey,AutoIncrement]
+	public int id{ get; set; }
+	public bool isEnable{ get; set; }
+	public float startPosX{ get; set; }
+	public float startPosY{ get; set; }
+	public float endPosX{ get; set; }
+	public float endPosY{ get; set; }
+	/// <summary>
+	/// Orthographic sizes at the start and the end of the zoom.
+	/// </summary>
+	public float startSize{ get; set; }
+	public float endSize{ get; set; }
+	public float velo{ get; set; }
+}
+
 public class directorShake{
 	[PrimaryKey,AutoIncrement]
 	public int id{ get; set; }
