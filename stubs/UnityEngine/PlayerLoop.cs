@@ -36,6 +36,7 @@ namespace UnityEngine
             Pointer();
             foreach (Component c in Live()) Step(c, "FixedUpdate");
             foreach (Component c in Live()) Step(c, "Update");
+            Release();
             foreach (var call in invokes.Where(i => i.Item1 <= Time.time + 0.0001f).ToList())
             {
                 invokes.Remove(call);
@@ -115,8 +116,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Mouse messages to the pointed object and its ancestors that hold an enabled
-        /// BoxCollider2D, then a click on the Button there.</summary>
+        /// <summary>Mouse messages to the pointed object and its ancestors that hold an enabled BoxCollider2D.</summary>
         static void Pointer()
         {
             var now = new List<GameObject>();
@@ -132,6 +132,12 @@ namespace UnityEngine
                 SendAll(g, "OnMouseOver");
             }
             hovered = now;
+        }
+
+        /// <summary>The click reaches the Button under the pointer after the scripts' updates, as a
+        /// release of the mouse button would.</summary>
+        static void Release()
+        {
             var button = Input.GetMouseButtonDown(0) ? Input.pointerTarget?.transform.GetComponentInParent<UI.Button>() : null;
             if (button != null && button.enabled && button.interactable) Guard(() => button.onClick.Invoke());
         }
