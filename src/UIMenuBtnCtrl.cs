@@ -146,6 +146,7 @@ public class UIMenuBtnCtrl : MonoBehaviour {
 	public void onClickForResetDataBase(bool isClick){
 		if (isClick) {
 			dataBase.GetComponent<DataLink>().ResetDataBase();
+			dataBase.GetComponent<DataTransfer>().SetCutNoForTransfer(0);
 		}
 	}
 }
