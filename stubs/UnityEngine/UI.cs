@@ -68,51 +68,43 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Behaviour
+    /// <summary>A control whose new value raises onValueChanged.</summary>
+    public class ValueControl<T, TEvent> : Behaviour where TEvent : UnityEvent<T>, new()
+    {
+        protected T current;
+        public TEvent onValueChanged { get; set; } = new TEvent();
+
+        protected void Set(T value)
+        {
+            if (Equals(current, value)) return;
+            current = value;
+            onValueChanged.Invoke(value);
+        }
+    }
+
+    public class Slider : ValueControl<float, Slider.SliderEvent>
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        float current;
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        /// <summary>A new value raises onValueChanged.</summary>
-        public float value
-        {
-            get { return current; }
-            set { if (current != value) { current = value; onValueChanged.Invoke(value); } }
-        }
+        public float value { get { return current; } set { Set(value); } }
 
         internal override string State { get { return "Slider " + F(current); } }
     }
 
-    public class Toggle : Behaviour
+    public class Toggle : ValueControl<bool, Toggle.ToggleEvent>
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
-        bool current;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-
-        public bool isOn
-        {
-            get { return current; }
-            set { if (current != value) { current = value; onValueChanged.Invoke(value); } }
-        }
+        public bool isOn { get { return current; } set { Set(value); } }
 
         internal override string State { get { return "Toggle " + (current ? "on" : "off"); } }
     }
 
-    public class Dropdown : Behaviour
+    public class Dropdown : ValueControl<int, Dropdown.DropdownEvent>
     {
         public class DropdownEvent : UnityEvent<int> { }
 
-        int current;
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-
-        public int value
-        {
-            get { return current; }
-            set { if (current != value) { current = value; onValueChanged.Invoke(value); } }
-        }
+        public int value { get { return current; } set { Set(value); } }
 
         internal override string State { get { return "Dropdown " + current; } }
     }
