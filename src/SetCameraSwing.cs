@@ -20,7 +20,7 @@ public class SetCameraSwing : MonoBehaviour
         //SetSwingOrNot
         if (timeRec == 0)
         {
-            GetComponent<CameraShakeCtrl>().CameraShake(true, swingDuration, swingAmp, 0f);
+            GetComponent<CameraShakeCtrl>().CameraShake(true, swingDuration, swingAmp, 1f);
         }
         //TimeRec
         if (timeRec > swingDuration)
