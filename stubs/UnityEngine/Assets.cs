@@ -86,7 +86,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string persistentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+        static string persistentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Game");
 
         /// <summary>The Assets folder beside the program.</summary>
         public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets");
