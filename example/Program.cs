@@ -48,8 +48,8 @@ public static class Program
     {
         string[] w = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return new List<string>();
-        GameObject target = w.Length > 1 && w[0] != "hold" && w[0] != "wait" ? Find(w[1]) : null;
-        if (w.Length > 1 && target == null && w[0] != "hold" && w[0] != "wait") return new List<string> { "no object " + w[1] };
+        GameObject target = null;
+        if (w.Length > 1 && w[0] != "hold" && w[0] != "wait" && (target = Find(w[1])) == null) return new List<string> { "no object " + w[1] };
         switch (w[0])
         {
             case "click":
