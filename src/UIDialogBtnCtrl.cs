@@ -637,6 +637,9 @@ public class UIDialogBtnCtrl : MonoBehaviour {
             mainCamera.localPosition = new Vector3(cameraPosEnd.x,cameraPosEnd.y,mainCamera.localPosition.z);
             mainCamera.GetComponent<Camera>().orthographicSize = cameraInfo.startSize;
         }
+        // Child cameras take the size set here, as CameraMoveCtrl keeps them at the main camera's size.
+        for (int idx = 0; idx < mainCamera.childCount; idx++)
+            mainCamera.GetChild(idx).GetComponent<Camera>().orthographicSize = cameraInfo.startSize;
 
 
 

@@ -119,7 +119,7 @@ public class StoryTests
         new[] { "EffCG", "pos (0, -30, 0) scale (1, 1, 0) | Image alpha 1 color (1, 1, 1, 1) sprite cg_letter", "Main Camera", "pos (0, 0, -10) scale (1, 1, 1) | Camera size 5" },
         new[] { "EffCG", "alpha 0 color", "EffFgShade", "alpha 0 color" },
         new[] { "BackGround", "pos (0, 0, 0) scale (1, 1, 0) | Image alpha 1 color (1, 1, 1, 1) sprite bg_street", "EffDust", "stopped", "EffRain", "playing", "L2D_seni", "hidden" },
-        new[] { "Main Camera", "pos (0, 0, -10) scale (1, 1, 1) | Camera size 5", "EffBgShade", "alpha 0 color", "L2D_mori", "hidden",
+        new[] { "Main Camera", "pos (0, 0, -10) scale (1, 1, 1) | Camera size 5", "Main Camera/Camera", "size 5", "EffBgShade", "alpha 0 color", "L2D_mori", "hidden",
             "L2D_ciny", "pos (-1, -1, -0) scale (1, 1, 1) | Live2D shown motion idle expression f04 suit L2D_ciny/1" },
         new[] { "EffSnow", "playing", "EffRain", "stopped" },
         new[] { "EffFgShade", "alpha 0.067 color (0, 0, 0, 1)", "SEBGM", "bgm_calm stopped", "L2D_liya", "hidden" },
