@@ -95,13 +95,14 @@ public static class Program
 
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-    /// <summary>Each object's state line under its path; only what changed since the last print unless all.</summary>
+    /// <summary>Each object's state line under its path, and the window's; only what changed since the last print unless all.</summary>
     static List<string> Screen(bool all)
     {
         var now = new Dictionary<string, string>();
         foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
             foreach (Transform t in root.GetComponentsInChildren<Transform>())
                 now[Path(t)] = t.gameObject.StateLine();
+        now["Window"] = UnityEngine.Screen.width + "x" + UnityEngine.Screen.height + (UnityEngine.Screen.fullScreen ? " full screen" : " windowed");
         var lines = now.Where(p => all || !shown.TryGetValue(p.Key, out string s) || s != p.Value).Select(p => p.Key + ": " + p.Value)
             .Concat(all ? new string[0] : shown.Keys.Where(k => !now.ContainsKey(k)).Select(k => k + ": gone")).ToList();
         shown = now;
