@@ -88,7 +88,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
     /// <summary>
     /// Moves by the given number of pages and clamps the result. Below zero becomes 0. Beyond the
     /// end, it becomes one less than MaxPageNo. For example, with cut 12 and 5 per page, the limit
-    /// is 17/5 = 3, so an overshoot to page 4 becomes page 2.
+    /// is 17/5 = 3, so an overshoot to page 3 or 4 becomes page 2.
     /// </summary>
     int PageNoAdd(int addPageNo)
     {
@@ -99,7 +99,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
             pageNo = 0;
         }
 
-        if ((pageNo * cutNoPerPage) > dataBase.GetComponent<DataLink>().GetCutNo() + cutNoPerPage)
+        if ((pageNo * cutNoPerPage) > dataBase.GetComponent<DataLink>().GetCutNo())
         {
             pageNo = (dataBase.GetComponent<DataLink>().GetCutNo()+ cutNoPerPage) / cutNoPerPage - 1;
          }

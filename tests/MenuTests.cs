@@ -95,6 +95,7 @@ public class MenuTests
         Assert.Equal(0, pageAdd(-1));
         Assert.Equal(1, pageAdd(1));
         Assert.Equal(2, pageAdd(3));
+        Assert.Equal(2, pageAdd(1));
         Assert.Equal(0, pageAdd(-5));
     }
 
