@@ -175,7 +175,9 @@ public class TypeWriterEffect : MonoBehaviour {
 				timer += timeFactor*Time.deltaTime;
 				pressCDTime+=Time.deltaTime;
 				//如果触及到‘\n’即换行符号，则将当前的timer更新到对应位置
-				if(((int)(charsPerSecond * timer)-1)>=keyEnterIdx[enterIdx] ){
+				// Past the last newline the text's last character is the stop; reaching it runs
+				// keyEnterIdx out, and that exception ends typing as Substring's does.
+				if(((int)(charsPerSecond * timer)-1)>=(enterIdx<keyEnterIdx.Count ? keyEnterIdx[enterIdx] : words.Length-1) ){
 					timer=(keyEnterIdx[enterIdx]+1)/charsPerSecond;
 					enterIdx++;
 				}

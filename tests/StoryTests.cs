@@ -51,6 +51,10 @@ public class StoryTests
         Play.Do("wait 1");
         Assert.Equal("It's only me, Mori, back from town.\nI found a strange box at the market.\n", Dial);
         Assert.Equal(1, Arrow);
+        Play.Get<Text>("PanelDial").text = "A line that has no break";
+        Play.Get<TypeWriterEffect>("PanelDial").OnStart();
+        Play.Do("wait 0.2");
+        Assert.InRange(Dial.Length, 4, 8);
     }
 
     [Fact]
@@ -183,6 +187,18 @@ public class StoryTests
             Assert.Equal(camera.orthographicSize, child.orthographicSize);
             y = cg.localPosition.y; size = camera.orthographicSize; x = camera.transform.localPosition.x;
         }
+    }
+
+    [Fact]
+    public void AStillPoseStopsTheMoveTheModelWasMaking()
+    {
+        Play.Start();
+        Play.Do("click BtnNext", "wait 0.1");
+        var still = new directorL2D { name = "seni", isVisible = true, startPosX = -3, startPosY = -1, endPosX = -3, endPosY = -1,
+            startScaleX = 1, startScaleY = 1, endScaleX = 1, endScaleY = 1, mtn = "", exp = "", suit = "" };
+        Play.Get<L2DModelCtrl>("L2DinCut").ModelCtrlMain(still, 1);
+        Play.Do("wait 3");
+        Shows("L2D_seni", "pos (-3, -1, -0) scale (1, 1, 1) | Live2D shown");
     }
 
     [Fact]
