@@ -27,8 +27,9 @@ public class L2DMovingCtrl : MonoBehaviour
             transform.localPosition = Vector3.SmoothDamp(transform.localPosition, endLocPos, ref vV, tf * Time.deltaTime);
             transform.localScale = Vector3.SmoothDamp(transform.localScale, endLocScale, ref SRV, tf * Time.deltaTime);
             Vector3 distance = transform.localPosition - endLocPos;
+            Vector3 distanceScale = transform.localScale - endLocScale;
             //Off the MovingMode 
-            if (Mathf.Abs(distance.x) + Mathf.Abs(distance.y) + Mathf.Abs(distance.z) < 0.1f)
+            if (Mathf.Abs(distance.x) + Mathf.Abs(distance.y) + Mathf.Abs(distance.z) < 0.1f && Mathf.Abs(distanceScale.x) + Mathf.Abs(distanceScale.z) < 0.01f)
             {
                 MovingEn = false;
                 transform.localPosition = endLocPos;

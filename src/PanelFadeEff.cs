@@ -67,9 +67,8 @@ public class PanelFadeEff : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Runs on every physics step until OpenPanelFin sets isPanelEn, so the fade and Invoke are
-        // queued repeatedly during the delay.
-        if (isPanelMoveInEn && !isPanelEn)
+        // The fade and Invoke are queued once; the steps until OpenPanelFin sets isPanelEn wait for it.
+        if (isPanelMoveInEn && !isPanelEn && !IsInvoking("OpenPanelFin"))
         {
             for (int i = 0; i < GetComponentsInChildren<UnityEngine.UI.Image>().Length; i++)
             {
@@ -79,7 +78,7 @@ public class PanelFadeEff : MonoBehaviour
             transform.localScale =  endPanelLocScale;
             Invoke("OpenPanelFin", timeFactor);
         }
-        if (isPanelMoveOutEn && isPanelEn)
+        if (isPanelMoveOutEn && isPanelEn && !IsInvoking("ClosePanelFin"))
         {
             for (int i = 0; i < GetComponentsInChildren<UnityEngine.UI.Image>().Length; i++)
             {

@@ -99,6 +99,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
+        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
     }
 
     public class Transform : Component

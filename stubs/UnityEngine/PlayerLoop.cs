@@ -152,6 +152,11 @@ namespace UnityEngine
             invokes.Add(Tuple.Create(Time.time + delay, target, method));
         }
 
+        internal static bool IsInvoking(MonoBehaviour target, string method)
+        {
+            return invokes.Any(i => i.Item2 == target && i.Item3 == method);
+        }
+
         internal static void Destroy(Object obj)
         {
             if (obj is GameObject g) destroyQueue.Add(g);
