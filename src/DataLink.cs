@@ -52,7 +52,7 @@ public class DataLink : MonoBehaviour {
 
 	public void ResetDataBase()
 	{
-		ds.ResetDataBase("gamedataV01beta.dat");
+		ds.ResetDataBase(DataBasePathDefine.DATA_BASE_NAME);
 	}
 
 	public int CutNoAdd(int addNum)

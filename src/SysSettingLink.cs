@@ -28,7 +28,7 @@ public class SysSettingLink : MonoBehaviour {
 		dataBase = GameObject.FindWithTag ("DataBase").transform;
 		// Must match the file name used by UserIOLink, or settings and saves end up in separate
 		// databases.
-		ds = new DataService ("gamedataV01beta.dat");
+		ds = new DataService (DataBasePathDefine.DATA_BASE_NAME);
 		ds.CreateSysDB ();
 	}
 

@@ -33,7 +33,7 @@ public class UserIOLink : MonoBehaviour {
 		dataBase = GameObject.FindWithTag ("DataBase").transform;
 		// Shares the database file with SysSettingLink; both must name the same file to see the
 		// same data.
-		ds = new DataService ("gamedataV01beta.dat");
+		ds = new DataService (DataBasePathDefine.DATA_BASE_NAME);
 		ds.CreateSaveDB ();
 	}
 

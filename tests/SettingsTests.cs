@@ -210,7 +210,7 @@ public class SettingsTests
     public void SamplePersonTableHoldsFourRowsFindsRobertoAndAddsJohnny()
     {
         Play.Start();
-        var ds = new DataService("gamedataV01beta.dat");
+        var ds = new DataService(DataBasePathDefine.DATA_BASE_NAME);
         ds.CreateDB();
         Assert.Equal(new[] { "Tom", "Fred", "John", "Roberto" }, ds.GetPersons().Select(p => p.Name));
         Assert.Equal("Valdemar", Assert.Single(ds.GetPersonsNamedRoberto()).Surname);
@@ -227,7 +227,7 @@ public class SettingsTests
     public void ResetsLeaveOnlyTheProgressRowAndTheDefaultSettingsAndAnUnknownSettingThrows()
     {
         Play.Start();
-        var ds = new DataService("gamedataV01beta.dat");
+        var ds = new DataService(DataBasePathDefine.DATA_BASE_NAME);
         ds.CreateSaveInfo(3);
         ds.CreateSaveInfo(5);
         ds.CreateAchievedInfo(5);

@@ -248,7 +248,7 @@ public class StoryTests
     public void LastLookupTakesTheLastRowAtOrBeforeTheCut()
     {
         Play.Start();
-        var ds = new DataService("gamedataV01beta.dat");
+        var ds = new DataService(DataBasePathDefine.DATA_BASE_NAME);
         Assert.Equal(0, ds.GetLastCutBackGround(6).id);
         Assert.Equal("bg_street", ds.GetLastCutBackGround(7).image);
         Assert.Equal(7, ds.GetLastCutBackGround(13).id);
