@@ -37,7 +37,7 @@ public class BtnAutoModeCtrl : MonoBehaviour
             // without waiting for the next pointer event.
             GetComponent<Button>().enabled = false;
             GetComponent<Button>().enabled = true;
-            GetComponent<Image>().sprite = Resources.Load("image/UI/UI_btn_pause", typeof(Sprite)) as Sprite; ;
+            GetComponent<Image>().sprite = Resources.Load("image/UI/UI_btn_pause", typeof(Sprite)) as Sprite;
         }
         else
         {
@@ -46,7 +46,7 @@ public class BtnAutoModeCtrl : MonoBehaviour
             GetComponent<Button>().spriteState = btnSprite;
             GetComponent<Button>().enabled = false;
             GetComponent<Button>().enabled = true;
-            GetComponent<Image>().sprite = Resources.Load("image/UI/UI_btn_play", typeof(Sprite)) as Sprite; ;
+            GetComponent<Image>().sprite = Resources.Load("image/UI/UI_btn_play", typeof(Sprite)) as Sprite;
         }
     }
 }

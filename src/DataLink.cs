@@ -142,8 +142,7 @@ public class DataLink : MonoBehaviour {
 		LogText = string.Empty;
 		
 		// Joins each cut's name and dialogue in the order the query returns them.
-		IEnumerable<directorText> cutIEnt = ds.GetCutTextFromStartToEnd(startCutNo , endCutNo);
-		foreach (directorText cut in cutIEnt)
+		foreach (directorText cut in ds.GetCutTextFromStartToEnd(startCutNo , endCutNo))
 		{
 			LogText += cut.SelNameAndDialogToString();
 		}

@@ -16,17 +16,15 @@ public class DataService
         if(!File.Exists(persistentPath)){ 
             Debug.Log("Database not in Persistent path");
 
-            string streamingAssetPath;
-            streamingAssetPath = Application.dataPath +"/StreamingAssets/" + DatabaseName;
+            string streamingAssetPath = Application.dataPath +"/StreamingAssets/" + DatabaseName;
             // File.Copy throws if the bundled file is missing from StreamingAssets.
             File.Copy(streamingAssetPath, persistentPath);
             Debug.Log("Database written");
         }
 
-        var dbUri = persistentPath;
         // The connection is opened on the writable copy, never on the bundled file.
-        _connection = new SQLiteConnection(dbUri, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
-        Debug.Log("Final PATH: " + dbUri);       
+        _connection = new SQLiteConnection(persistentPath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
+        Debug.Log("Final PATH: " + persistentPath);       
     }    
     public void ResetDataBase(string DatabaseName){
         var persistentPath_sub = string.Format("{0}/{1}", Application.persistentDataPath, DatabaseName);
@@ -246,8 +244,7 @@ public class DataService
         return CreateSaveInfo;
     }
     public SaveInfo LoadSaveInfo(int IdInput){
-        var saveInfo = _connection.Table<SaveInfo>().Where(x => x.id == IdInput).FirstOrDefault();
-        return saveInfo;
+        return _connection.Table<SaveInfo>().Where(x => x.id == IdInput).FirstOrDefault();
     }
     public void DeleteSaveInfo(int IdInput){
         _connection.Delete<SaveInfo>(IdInput);
@@ -265,8 +262,7 @@ public class DataService
     }
     public SaveInfo GetAchievedInfo(){
         // Row id 0 holds the achievement progress rather than a save slot.
-        var saveInfo = _connection.Table<SaveInfo>().Where(x => x.id == 0).FirstOrDefault();
-        return saveInfo;
+        return _connection.Table<SaveInfo>().Where(x => x.id == 0).FirstOrDefault();
     }
     public IEnumerable<SaveInfo> GetSaveInfo(){
         // Ids above 0 are the player's save slots; row 0 is left out.
@@ -310,7 +306,6 @@ public class DataService
     }
     public int GetSysInfo(string name){//データベースの値をリードライトできる観点
         // Same rule as UpdateSysInfo: an unknown name throws rather than returning a default.
-        var sysValue = _connection.Table<SysInfo>().Where(x => x.sysName == name).FirstOrDefault().value;
-        return sysValue;
+        return _connection.Table<SysInfo>().Where(x => x.sysName == name).FirstOrDefault().value;
     }
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI; //D Add UI namespace //D 
+using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
 

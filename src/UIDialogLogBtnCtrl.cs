@@ -119,9 +119,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
     {
         // Integer division with one extra page's worth added. Cut 12 at 5 per page gives 17/5 = 3,
         // and cut 0 gives 1, so there is always at least one page.
-        int maxPageNoInput = (dataBase.GetComponent<DataLink>().GetCutNo()+cutNoPerPage)/ cutNoPerPage;
-
-        return maxPageNoInput;
+        return (dataBase.GetComponent<DataLink>().GetCutNo()+cutNoPerPage)/ cutNoPerPage;
 
     }
     // Log Text Show
@@ -130,8 +128,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
        
         // GetLogCutInfo returns the first and last cut to show, followed by a code from 0 to 3
         // that says which paging buttons apply.
-        int[] cutDisInfo = new int[3];
-        cutDisInfo = dataBase.GetComponent<DataLink>().GetLogCutInfo(pageNoInput,cutNoPerPage);
+        int[] cutDisInfo = dataBase.GetComponent<DataLink>().GetLogCutInfo(pageNoInput,cutNoPerPage);
 
         // Code 1 disables Page Up, code 2 disables Page Down, and code 3 disables both. Any other
         // value leaves the buttons as they were.

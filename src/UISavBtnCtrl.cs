@@ -16,8 +16,8 @@ public class UISavBtnCtrl : MonoBehaviour {
 	void Start () {
 		UIMenuBtnCollection = GameObject.FindWithTag ("UIMenuBtnCollection").transform;
 		// Both confirm panels must be direct children named exactly like this.
-		loadConfirmPanel = transform.FindChild ("LoadConfirmPanel").transform;
-		delConfirmPanel = transform.FindChild ("DelConfirmPanel").transform;
+		loadConfirmPanel = transform.FindChild ("LoadConfirmPanel");
+		delConfirmPanel = transform.FindChild ("DelConfirmPanel");
 		int i = 0;
 		// Masking is turned off on the panel and on every Image and Text under it, so the save
 		// list's scroll mask never clips the dialog. Children added later are not covered.

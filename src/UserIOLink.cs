@@ -73,11 +73,9 @@ public class UserIOLink : MonoBehaviour {
 	}
 
 	public int GetAchievedInfo(){
-		SaveInfo si;
 		// Achievement progress lives in a SaveInfo row's AchievedNo field rather than in its own
 		// table.
-		si = ds.GetAchievedInfo ();
-		return si.AchievedNo;
+		return ds.GetAchievedInfo ().AchievedNo;
 	}
 
 
@@ -87,9 +85,8 @@ public class UserIOLink : MonoBehaviour {
 		// changes when this runs again.
 		saveInfo.Clear ();
 
-		IEnumerable<SaveInfo> sivals = ds.GetSaveInfo ();
-		foreach (SaveInfo valsi in sivals) {
-			saveInfo.Add (valsi);
+		foreach (SaveInfo si in ds.GetSaveInfo ()) {
+			saveInfo.Add (si);
 		}
 		return saveInfo;
 	}
