@@ -27,16 +27,16 @@ public class DataService
         Debug.Log("Final PATH: " + persistentPath);       
     }    
     public void ResetDataBase(string DatabaseName){
-        var persistentPath_sub = string.Format("{0}/{1}", Application.persistentDataPath, DatabaseName);
-        if(File.Exists(persistentPath_sub)){
+        var persistentPath = string.Format("{0}/{1}", Application.persistentDataPath, DatabaseName);
+        if(File.Exists(persistentPath)){
             // The connection is closed before the delete because the open file is still held by
             // it. It is not reopened here, so this instance cannot query again afterwards.
             _connection.Close();
-            File.Delete(persistentPath_sub);
+            File.Delete(persistentPath);
         }
         string streamingAssetPath = Application.dataPath +"/StreamingAssets/" + DatabaseName;
         // When no file was present, the connection is left open while the new copy is written.
-        File.Copy(streamingAssetPath, persistentPath_sub);
+        File.Copy(streamingAssetPath, persistentPath);
         Debug.Log("Database written");
     }
     

@@ -106,23 +106,23 @@ public class L2DModelCtrl : MonoBehaviour
         Vector3 startPos = new Vector3(startPosIn.x, startPosIn.y, startLayerIn * -60.0f);
         // Scale x and z come from the input pair while y stays 1, so the model's depth axis takes
         // the vertical scale.
-        Vector3 endScale1 = new Vector3(endScaleIn.x, 1.0f, endScaleIn.y);
+        Vector3 endScale = new Vector3(endScaleIn.x, 1.0f, endScaleIn.y);
         Vector3 startScale = new Vector3(startScaleIn.x, 1.0f, startScaleIn.y);
         //Set the initial position and scale
         TransTarget.localPosition = startPos;
         TransTarget.localScale = startScale;
         //Compare the location, if the target has already in position, the moving will be cancelled
         Vector3 distanceLoc = endPos - TransTarget.localPosition;
-        Vector3 distanceScale = endScale1 - TransTarget.localScale;
+        Vector3 distanceScale = endScale - TransTarget.localScale;
         // The model is snapped to its start first, so this only skips moves whose start and end
         // already match within 0.1 position and 0.01 scale; a move still running is stopped.
         if (Mathf.Abs(distanceLoc.x) + Mathf.Abs(distanceLoc.y) + Mathf.Abs(distanceLoc.z) < 0.1f && Mathf.Abs(distanceScale.x) + Mathf.Abs(distanceScale.z) < 0.01f)
         {
             MovingEn = false;
-            TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale1, timeFactor, MovingEn);
+            TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale, timeFactor, MovingEn);
             return;
         }
-        TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale1, timeFactor, MovingEn);
+        TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale, timeFactor, MovingEn);
     }
     //----Set Motion----
     private void SetMotionInfo(string MotionInfo)

@@ -28,10 +28,10 @@ public class PanelZoomEff : MonoBehaviour {
 			gameObject.AddComponent<BoxCollider2D>();
 		}
 		transform.GetComponent<BoxCollider2D>().size = GetComponent<RectTransform>().sizeDelta;
-		Vector2 GetPivot = GetComponent<RectTransform>().pivot;
+		Vector2 pivotInfo = GetComponent<RectTransform>().pivot;
 		// With a bottom pivot the collider would be centred on the bottom edge, so it is moved up
 		// by half its height to cover the panel.
-		if (Mathf.Abs(GetPivot.y) < 0.01f)
+		if (Mathf.Abs(pivotInfo.y) < 0.01f)
 		{
 			transform.GetComponent<BoxCollider2D>().offset = new Vector2(0, transform.GetComponent<BoxCollider2D>().size.y / 2);
 		}

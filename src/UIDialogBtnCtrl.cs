@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public class UIDialogBtnCtrl : MonoBehaviour {
     
     Transform dataBase;
-    Transform planeName;    
-    Transform planeDialog;
+    Transform panelName;    
+    Transform panelDialog;
     Transform effBgShade;
     Transform effMov;
     Transform effFgShade;
@@ -32,7 +32,7 @@ public class UIDialogBtnCtrl : MonoBehaviour {
     /// <summary>
     /// Seconds Ctrl must stay held between two advances.
     /// </summary>
-    float pressEnterCD = 0.3f;
+    float pressCtrlCD = 0.3f;
     /// <summary>
     /// Seconds between two auto-mode advances. A line only advances once the typewriter has
     /// finished, so the real pace is the typing time plus this delay.
@@ -61,8 +61,8 @@ public class UIDialogBtnCtrl : MonoBehaviour {
     // Use this for initialization
     void Start () {
         dataBase = GameObject.FindWithTag("DataBase").transform;
-        planeName = GameObject.FindWithTag("PanelName").transform;
-        planeDialog = GameObject.FindWithTag("PanelDial").transform;
+        panelName = GameObject.FindWithTag("PanelName").transform;
+        panelDialog = GameObject.FindWithTag("PanelDial").transform;
 
         effBgShade = GameObject.FindWithTag("EffBgShade").transform;
         effFgShade = GameObject.FindWithTag("EffFgShade").transform;
@@ -85,10 +85,10 @@ public class UIDialogBtnCtrl : MonoBehaviour {
         // accumulated up to that cut.
         TextDirector(dataBase.GetComponent<DataLink>().GetCharaName(),dataBase.GetComponent<DataLink>().GetDialText());
 
-        directorBackGround backGroundCommand1 = dataBase.GetComponent<DataLink>().GetLastBackground();
-        if (backGroundCommand1 != null)
+        directorBackGround backGroundInfo = dataBase.GetComponent<DataLink>().GetLastBackground();
+        if (backGroundInfo != null)
         {
-            BackGroundDirector(backGroundCommand1.isEnable, backGroundCommand1);
+            BackGroundDirector(backGroundInfo.isEnable, backGroundInfo);
         }
 
         directorEffBGShade effBGShadeInfo = dataBase.GetComponent<DataLink>().GetLastEffBGShade();
@@ -121,23 +121,23 @@ public class UIDialogBtnCtrl : MonoBehaviour {
             FullScreenMovDirector(fullScreenMovInfo.isEnable, fullScreenMovInfo);
         }
 
-        directorEffParticle effParticleCommand1 = dataBase.GetComponent<DataLink>().GetLastEffParticle();
-        if (effParticleCommand1 != null)
+        directorEffParticle effParticleInfo = dataBase.GetComponent<DataLink>().GetLastEffParticle();
+        if (effParticleInfo != null)
         {
             // Only the particle type is passed. Any other particle fields are ignored here.
-            EffParticleDirector(effParticleCommand1.isEnable, effParticleCommand1.particleType);
+            EffParticleDirector(effParticleInfo.isEnable, effParticleInfo.particleType);
         }
     
-        directorSEBGM sebgmCommand1 = dataBase.GetComponent<DataLink>().GetLastSEBGM();
-        if (sebgmCommand1 != null)
+        directorSEBGM sebgmInfo = dataBase.GetComponent<DataLink>().GetLastSEBGM();
+        if (sebgmInfo != null)
         {
-            SEBGMDirector(sebgmCommand1.isEnable, sebgmCommand1);
+            SEBGMDirector(sebgmInfo.isEnable, sebgmInfo);
         }
 
-        directorSEEff seCommand1 = dataBase.GetComponent<DataLink>().GetLastSEEff();
-        if (seCommand1 != null)
+        directorSEEff seEffInfo = dataBase.GetComponent<DataLink>().GetLastSEEff();
+        if (seEffInfo != null)
         {
-            SEEffDirector(seCommand1.isEnable, seCommand1);
+            SEEffDirector(seEffInfo.isEnable, seEffInfo);
         }
 
         directorCamera cameraInfo = dataBase.GetComponent<DataLink>().GetLastCamera();
@@ -185,9 +185,9 @@ public class UIDialogBtnCtrl : MonoBehaviour {
         if (Input.GetKey(KeyCode.LeftControl))
         {
             // Time accumulates only while Ctrl is held. Releasing it keeps the partial count, so
-            // the next hold can fire sooner than pressEnterCD.
+            // the next hold can fire sooner than pressCtrlCD.
             pressKeyCDtime += Time.deltaTime;
-            if (pressKeyCDtime > pressEnterCD)
+            if (pressKeyCDtime > pressCtrlCD)
             {
                 // Sets the faster timing before the refresh so the new line's moves and fades
                 // already use it.
@@ -230,7 +230,7 @@ public class UIDialogBtnCtrl : MonoBehaviour {
     /// typewriter is still running, which stops input from skipping past unread text.
     /// </summary>
     void refreshDialog() {
-        FreshDialogEn = !planeDialog.GetComponent<TypeWriterEffect>().isEnable();
+        FreshDialogEn = !panelDialog.GetComponent<TypeWriterEffect>().isEnable();
         if (FreshDialogEn) {
 
             // CutNoAdd returns the new cut number. The achieved count grows by one only when the
@@ -356,12 +356,12 @@ public class UIDialogBtnCtrl : MonoBehaviour {
             if (!autoMode)
             {  
                 autoMode = true;
-                planeDialog.GetComponent<TypeWriterEffect>().AutoModeEnable(autoMode);
+                panelDialog.GetComponent<TypeWriterEffect>().AutoModeEnable(autoMode);
             }
             else
             {
                 autoMode = false;
-                planeDialog.GetComponent<TypeWriterEffect>().AutoModeEnable(autoMode);
+                panelDialog.GetComponent<TypeWriterEffect>().AutoModeEnable(autoMode);
             }
         }
 
@@ -369,12 +369,12 @@ public class UIDialogBtnCtrl : MonoBehaviour {
 
     // Text Iuput
     void TextDirector(string charaname, string dial) {
-        planeName.GetComponent<Text>().text = charaname;
-        planeDialog.GetComponent<Text>().text = dial;
+        panelName.GetComponent<Text>().text = charaname;
+        panelDialog.GetComponent<Text>().text = dial;
 
         // Restarts typing for the new text. This makes isEnable true until the line is fully
         // shown, which blocks the next refresh.
-        planeDialog.GetComponent<TypeWriterEffect>().OnStart();
+        panelDialog.GetComponent<TypeWriterEffect>().OnStart();
     }
 
     // Backgroud Moving

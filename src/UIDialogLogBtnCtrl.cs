@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UIDialogLogBtnCtrl : MonoBehaviour {
     Transform UIDialogLog;
-    Transform planeDialogLog;
+    Transform panelDialogLog;
     Transform btnPageUp;
     Transform btnPageDown;
     Transform textPageNoDisplay;
@@ -24,7 +24,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
         // The log is hidden by scaling it to zero instead of deactivating it, so the tag lookup
         // and the panel stay available.
         UIDialogLog.localScale = new Vector3(0, 0, 0);
-        planeDialogLog = GameObject.FindWithTag("PanelDialogLog").transform;
+        panelDialogLog = GameObject.FindWithTag("PanelDialogLog").transform;
         btnPageUp = GameObject.FindWithTag("BtnPageUp").transform;
         btnPageDown = GameObject.FindWithTag("BtnPageDown").transform;
         textPageNoDisplay = GameObject.FindWithTag("TextPageNoDisplay").transform;
@@ -159,7 +159,7 @@ public class UIDialogLogBtnCtrl : MonoBehaviour {
 
     void LogTextInput(string logText)
     {
-            planeDialogLog.GetComponent<Text>().text = logText; 
+            panelDialogLog.GetComponent<Text>().text = logText; 
     }
 
 
