@@ -18,10 +18,10 @@ public class GridCtrl : MonoBehaviour
     private string buttonText;
 
     private float gridOriY;
-    private float gridMagrinTop;
-    private float gridMagrinBottom;
-    private float gridMagrinLeft;
-    private float gridMagrinRight;
+    private float gridMarginTop;
+    private float gridMarginBottom;
+    private float gridMarginLeft;
+    private float gridMarginRight;
 
     private float gridWidth;
     private float gridHeight;
@@ -71,15 +71,15 @@ public class GridCtrl : MonoBehaviour
         //Get Params
         buttonSize = GetComponent<GridLayoutGroup>().cellSize;
         spacingPadding = GetComponent<GridLayoutGroup>().spacing;
-        gridMagrinTop = GetComponent<GridLayoutGroup>().padding.top;
-        gridMagrinBottom = GetComponent<GridLayoutGroup>().padding.bottom;
-        gridMagrinLeft = GetComponent<GridLayoutGroup>().padding.left;
-        gridMagrinRight = GetComponent<GridLayoutGroup>().padding.right;
-        gridWidth = buttonSize.x + gridMagrinLeft + gridMagrinRight;
+        gridMarginTop = GetComponent<GridLayoutGroup>().padding.top;
+        gridMarginBottom = GetComponent<GridLayoutGroup>().padding.bottom;
+        gridMarginLeft = GetComponent<GridLayoutGroup>().padding.left;
+        gridMarginRight = GetComponent<GridLayoutGroup>().padding.right;
+        gridWidth = buttonSize.x + gridMarginLeft + gridMarginRight;
         // One column, so height is n cells plus n-1 gaps plus padding; with no entries it is
         // padding minus one gap.
         gridHeight = buttonNum * buttonSize.y + (buttonNum - 1) * spacingPadding.y +
-                                                gridMagrinTop + gridMagrinBottom;
+                                                gridMarginTop + gridMarginBottom;
         //Set Grid Em
         GetComponent<RectTransform>().sizeDelta = new Vector2(gridWidth, gridHeight);
 
@@ -120,10 +120,10 @@ public class GridCtrl : MonoBehaviour
         //Get Params
         buttonSize = GetComponent<GridLayoutGroup>().cellSize;
         spacingPadding = GetComponent<GridLayoutGroup>().spacing;
-        gridMagrinTop = GetComponent<GridLayoutGroup>().padding.top;
-        gridMagrinBottom = GetComponent<GridLayoutGroup>().padding.bottom;
-        gridMagrinLeft = GetComponent<GridLayoutGroup>().padding.left;
-        gridMagrinRight = GetComponent<GridLayoutGroup>().padding.right;
+        gridMarginTop = GetComponent<GridLayoutGroup>().padding.top;
+        gridMarginBottom = GetComponent<GridLayoutGroup>().padding.bottom;
+        gridMarginLeft = GetComponent<GridLayoutGroup>().padding.left;
+        gridMarginRight = GetComponent<GridLayoutGroup>().padding.right;
         
         //Get btnLine, btnLine=4 for the single line
         int btnLine = 4;
@@ -131,9 +131,9 @@ public class GridCtrl : MonoBehaviour
         int btnCol = (buttonNum + 3) / btnLine;
         // Width always reserves four cells even with fewer buttons.
         gridWidth = btnLine * buttonSize.x + (btnLine - 1) * spacingPadding.x +
-                                                gridMagrinLeft + gridMagrinRight;
+                                                gridMarginLeft + gridMarginRight;
         gridHeight = btnCol * buttonSize.y + (btnCol - 1) * spacingPadding.y +
-                                                gridMagrinTop + gridMagrinBottom;
+                                                gridMarginTop + gridMarginBottom;
         
         //Set Grid Em
         GetComponent<RectTransform>().sizeDelta = new Vector2(gridWidth, gridHeight);

@@ -387,22 +387,22 @@ public class UIDialogBtnCtrl : MonoBehaviour {
             backGround.GetComponent<Image>().sprite = Resources.Load("image/Backgrounds/" + backGroundInfo.image, typeof(Sprite)) as Sprite;
             Vector2 backgroundPosStart = new Vector2(backGroundInfo.startPosX, backGroundInfo.startPosY);
             Vector2 backgroundPosEnd = new Vector2(backGroundInfo.endPosX, backGroundInfo.endPosY);
-            Vector2 backgrounddScaleStart = new Vector2(backGroundInfo.startScaleX, backGroundInfo.startScaleY);
-            Vector2 backgrounddScaleEnd = new Vector2(backGroundInfo.endScaleX, backGroundInfo.endScaleY);
+            Vector2 backgroundScaleStart = new Vector2(backGroundInfo.startScaleX, backGroundInfo.startScaleY);
+            Vector2 backgroundScaleEnd = new Vector2(backGroundInfo.endScaleX, backGroundInfo.endScaleY);
 
             // The start pose is applied at once, so a move always begins from the command's values
             // rather than from where the last move ended.
             backGround.localPosition = backgroundPosStart;
-            backGround.localScale = backgrounddScaleStart;
+            backGround.localScale = backgroundScaleStart;
 
             Vector2 backgroundPosDiff = backgroundPosStart - backgroundPosEnd;
-            Vector2 backgroundScaleDiff = backgrounddScaleStart - backgrounddScaleEnd;
+            Vector2 backgroundScaleDiff = backgroundScaleStart - backgroundScaleEnd;
 
 
             // If Enable Move?
             if (backgroundPosDiff != Vector2.zero || backgroundScaleDiff != Vector2.zero)
             {
-                backGround.GetComponent<BackGroundMoveCtrl>().StartToMove(backgroundPosEnd, backgrounddScaleEnd, timeScaleFactorForMove * timeFactor * backGroundInfo.velo, true);
+                backGround.GetComponent<BackGroundMoveCtrl>().StartToMove(backgroundPosEnd, backgroundScaleEnd, timeScaleFactorForMove * timeFactor * backGroundInfo.velo, true);
             }
         }
 
@@ -415,8 +415,8 @@ public class UIDialogBtnCtrl : MonoBehaviour {
         {
             Vector2 effBGShadePosStart = new Vector2(effBGShadeInfo.startPosX, effBGShadeInfo.startPosY);
             Vector2 effBGShadePosEnd = new Vector2(effBGShadeInfo.endPosX, effBGShadeInfo.endPosY);
-            Vector2 effBGShaddeScaleStart = new Vector2(effBGShadeInfo.startScaleX, effBGShadeInfo.startScaleY);
-            Vector2 effBGShaddeScaleEnd = new Vector2(effBGShadeInfo.endScaleX, effBGShadeInfo.endScaleY);
+            Vector2 effBGShadeScaleStart = new Vector2(effBGShadeInfo.startScaleX, effBGShadeInfo.startScaleY);
+            Vector2 effBGShadeScaleEnd = new Vector2(effBGShadeInfo.endScaleX, effBGShadeInfo.endScaleY);
 
             effBgShade.GetComponent<Image>().sprite = Resources.Load("image/Backgrounds/" + effBGShadeInfo.image, typeof(Sprite)) as Sprite;
             // A zero-duration fade first snaps alpha to the start value. The second call then
@@ -425,16 +425,16 @@ public class UIDialogBtnCtrl : MonoBehaviour {
             effBgShade.GetComponent<Image>().CrossFadeAlpha(effBGShadeInfo.endAlphaValue, timeScaleFactorForFade * timeFactor * effBGShadeInfo.velo, false);
             
             effBgShade.localPosition = effBGShadePosStart;
-            effBgShade.localScale = effBGShaddeScaleStart;
+            effBgShade.localScale = effBGShadeScaleStart;
 
             Vector2 effBGShadePosDiff = effBGShadePosStart - effBGShadePosEnd;
-            Vector2 effBGShadeScaleDiff = effBGShaddeScaleStart - effBGShaddeScaleEnd;
+            Vector2 effBGShadeScaleDiff = effBGShadeScaleStart - effBGShadeScaleEnd;
 
 
             // If Enable Move?
             if (effBGShadePosDiff != Vector2.zero || effBGShadeScaleDiff != Vector2.zero)
             {
-                effBgShade.GetComponent<BackGroundMoveCtrl>().StartToMove(effBGShadePosEnd, effBGShaddeScaleEnd, timeScaleFactorForMove * timeFactor * effBGShadeInfo.velo, true);
+                effBgShade.GetComponent<BackGroundMoveCtrl>().StartToMove(effBGShadePosEnd, effBGShadeScaleEnd, timeScaleFactorForMove * timeFactor * effBGShadeInfo.velo, true);
             }
         }
         else
