@@ -115,12 +115,10 @@ public class L2DModelCtrl : MonoBehaviour
         Vector3 distanceLoc = endPos - TransTarget.localPosition;
         Vector3 distanceScale = endScale - TransTarget.localScale;
         // The model is snapped to its start first, so this only skips moves whose start and end
-        // already match within 0.1 position and 0.01 scale; a move still running is stopped.
+        // already match within 0.1 position and 0.01 scale; MovingEn false stops a move still running.
         if (Mathf.Abs(distanceLoc.x) + Mathf.Abs(distanceLoc.y) + Mathf.Abs(distanceLoc.z) < 0.1f && Mathf.Abs(distanceScale.x) + Mathf.Abs(distanceScale.z) < 0.01f)
         {
             MovingEn = false;
-            TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale, timeFactor, MovingEn);
-            return;
         }
         TransTarget.GetComponent<L2DMovingCtrl>().StartToMove(endPos, endScale, timeFactor, MovingEn);
     }
